@@ -91,7 +91,10 @@ namespace UnityEngine
 
 		public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
 		{
-			Numerics.Vector3 z = forward.normalized.numerics, x = Numerics.Vector3.Normalize(Numerics.Vector3.Cross(upwards.numerics, z)), y = Numerics.Vector3.Cross(z, x);
+			Numerics.Vector3 z = forward.normalized.numerics, x = Numerics.Vector3.Cross(upwards.numerics, z);
+			if (x.LengthSquared() < 1e-12f) return FromToRotation(Vector3.forward, forward);
+			x = Numerics.Vector3.Normalize(x);
+			Numerics.Vector3 y = Numerics.Vector3.Cross(z, x);
 			return new Quaternion(Numerics.Quaternion.CreateFromRotationMatrix(new Numerics.Matrix4x4(x.X, x.Y, x.Z, 0, y.X, y.Y, y.Z, 0, z.X, z.Y, z.Z, 0, 0, 0, 0, 1)));
 		}
 

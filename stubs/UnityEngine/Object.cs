@@ -42,7 +42,7 @@ namespace UnityEngine
 		{
 			foreach (FieldInfo field in from.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
 			{
-				if (field.IsNotSerialized) continue;
+				if ((field.Attributes & FieldAttributes.NotSerialized) != 0) continue;
 				object value = field.GetValue(from);
 				if (value is Object[] array)
 				{
@@ -54,6 +54,11 @@ namespace UnityEngine
 				else if (value is Object reference && map.TryGetValue(reference, out Object referenceCopy)) value = referenceCopy;
 				field.SetValue(to, value);
 			}
+		}
+
+		public static T[] FindObjectsOfType<T>() where T : Object
+		{
+			return Engine.objects.Where(o => o.live).SelectMany(o => o.components).OfType<T>().ToArray();
 		}
 
 		public static void Destroy(Object obj, float t = 0)
