@@ -123,22 +123,27 @@ public class GameTests
 	public void EnemyShipFiresOnlyAtDeployablesInSight()
 	{
 		deployable_control01 target = Deploy(deployableTypeList.MassDriver, -Vector3.up);
-		Ship(enemyShipTypeList.Corvette, Vector3.up, 40);
-		Engine.Run(2);
-		Assert.Equal(10, target.deployableHealth);
+		// Past the horizon, yet nearer than the planet's centre.
+		enemy_control01 behind = Ship(enemyShipTypeList.Corvette, Quaternion.AngleAxis(74, Vector3.right) * -Vector3.up, 40);
+		Engine.Step();
+		Assert.Equal(scene.planet, Field(behind, "currentTarget"));
 		Ship(enemyShipTypeList.Corvette, -Vector3.up, 40);
 		Engine.Run(2);
 		Assert.True(target.deployableHealth < 10);
 	}
 
 	[Fact]
-	public void DeployableFiresAtShipsAboveItsHorizonAndDies()
+	public void DeployableFiresAtShipsAboveItsHorizonAndInRangeThenDies()
 	{
 		deployable_control01 deployable = Deploy(deployableTypeList.MassDriver, Vector3.up);
-		enemy_control01 above = Ship(enemyShipTypeList.Frigate, Vector3.up, 60), below = Ship(enemyShipTypeList.Frigate, -Vector3.up, 60);
-		Engine.Run(3);
+		enemy_control01 far = Ship(enemyShipTypeList.Dreadnought, Vector3.up, 250), below = Ship(enemyShipTypeList.Frigate, new Vector3(1, -0.1f, 0), 25);
+		Engine.Step();
+		Assert.Null(Field(deployable, "currentTarget"));
+		enemy_control01 above = Ship(enemyShipTypeList.Frigate, Vector3.up, 120);
+		Engine.Run(1);
 		Assert.True(above.enemyHealth < 6);
 		Assert.Equal(6, below.enemyHealth);
+		Assert.Equal(18, far.enemyHealth);
 		deployable.deployableHealth = 0;
 		Engine.Step();
 		Assert.True(deployable == null);
@@ -189,7 +194,7 @@ public class GameTests
 		deployable_control01 launcher = Deploy(deployableTypeList.MineLauncher, Vector3.up);
 		Engine.Run(2);
 		weapon_mine_player01 mine = Assert.Single(Object.FindObjectsOfType<weapon_mine_player01>());
-		Assert.True(Height(mine) > 30);
+		Assert.True(Height(mine) > 30 && Vector3.Dot(mine.transform.position.normalized, Vector3.up) < 0.9f);
 		enemy_control01 ship = Ship(enemyShipTypeList.Corvette, mine.transform.position, Height(mine) + 15);
 		Engine.Run(0.5f);
 		Assert.Equal(3 - 5, ship.enemyHealth);
