@@ -151,6 +151,32 @@ public class GameTests
 	}
 
 	[Fact]
+	public void TargetsOutOfSightAreDropped()
+	{
+		deployable_control01 deployable = Deploy(deployableTypeList.MassDriver, Vector3.up);
+		enemy_control01 ship = Ship(enemyShipTypeList.Frigate, Vector3.up, 60);
+		Engine.Step();
+		Assert.Equal(ship.gameObject, Field(deployable, "currentTarget"));
+		Assert.Equal(deployable.gameObject, Field(ship, "currentTarget"));
+		ship.enemyShipPivot.transform.rotation = Quaternion.FromToRotation(Vector3.forward, -Vector3.up);
+		Engine.Step();
+		Assert.Null(Field(deployable, "currentTarget"));
+		Assert.Null(Field(ship, "currentTarget"));
+	}
+
+	[Fact]
+	public void NuclearSiloTracksOnlyShipsHighAboveItsHorizon()
+	{
+		deployable_control01 silo = Deploy(deployableTypeList.NuclearMissileSilo, Vector3.up);
+		Ship(enemyShipTypeList.Corvette, new Vector3(1, 0.8f, 0), 60);
+		Engine.Step();
+		Assert.Null(Field(silo, "currentTarget"));
+		enemy_control01 high = Ship(enemyShipTypeList.Corvette, Vector3.up, 60);
+		Engine.Run(0.3f);
+		Assert.Equal(high.gameObject, Field(silo, "currentTarget"));
+	}
+
+	[Fact]
 	public void DeployableLevelUpRaisesItsStats()
 	{
 		deployable_control01 deployable = Deploy(deployableTypeList.MassDriver, Vector3.up);
