@@ -30,22 +30,16 @@ public class Scene
 		mainCamera = new GameObject("camera");
 		mainCamera.AddComponent<camera_control01>();
 
-		playerProjectiles = Enum.GetValues<playerProjectileTypeList>().Select(type =>
+		playerProjectiles = Enum.GetValues<playerProjectileTypeList>().Select(type => Prefab<weapon_projectile_player01>("projectile " + type, projectile =>
 		{
-			GameObject prefab = Prefab("projectile " + type);
-			weapon_projectile_player01 projectile = prefab.AddComponent<weapon_projectile_player01>();
 			projectile.playerProjectileType = type;
 			projectile.impactVfx = vfx;
-			return prefab;
-		}).ToArray();
-		playerMissiles = Enum.GetValues<playerMissileTypeList>().Select(type =>
+		})).ToArray();
+		playerMissiles = Enum.GetValues<playerMissileTypeList>().Select(type => Prefab<weapon_missile_player01>("missile " + type, missile =>
 		{
-			GameObject prefab = Prefab("missile " + type);
-			weapon_missile_player01 missile = prefab.AddComponent<weapon_missile_player01>();
 			missile.playerMissileType = type;
 			missile.impactVfx = vfx;
-			return prefab;
-		}).ToArray();
+		})).ToArray();
 
 		mine = Prefab("mine");
 		GameObject spaceMine = Child(mine, "spaceMine", Vector3.zero);
@@ -78,16 +72,12 @@ public class Scene
 			return prefab;
 		}).ToArray();
 
-		enemyProjectiles = Enum.GetValues<enemyProjectileTypeList>().Select(type =>
+		enemyProjectiles = Enum.GetValues<enemyProjectileTypeList>().Select(type => Prefab<weapon_projectile_enemy01>("enemy projectile " + type, projectile =>
 		{
-			GameObject prefab = Prefab("enemy projectile " + type);
-			weapon_projectile_enemy01 projectile = prefab.AddComponent<weapon_projectile_enemy01>();
 			projectile.enemyProjectileType = type;
 			projectile.impactVfx = vfx;
-			return prefab;
-		}).ToArray();
-		enemyMissile = Prefab("enemy missile");
-		enemyMissile.AddComponent<weapon_missile_enemy01>().impactVfx = vfx;
+		})).ToArray();
+		enemyMissile = Prefab<weapon_missile_enemy01>("enemy missile", missile => missile.impactVfx = vfx);
 
 		ships = Enum.GetValues<enemyShipTypeList>().Select(type =>
 		{
@@ -126,6 +116,13 @@ public class Scene
 	{
 		var prefab = new GameObject(name);
 		prefab.SetActive(false);
+		return prefab;
+	}
+
+	static GameObject Prefab<T>(string name, Action<T> setUp) where T : Component, new()
+	{
+		GameObject prefab = Prefab(name);
+		setUp(prefab.AddComponent<T>());
 		return prefab;
 	}
 
