@@ -186,6 +186,10 @@ public class GameTests
 		Assert.Equal(12, deployable.deployableHealth);
 		Assert.Equal(218, Field(deployable, "deployableRange"));
 		Assert.Equal(1.6f, (float)Field(deployable, "deployableFireRate"), 0.001);
+		deployable.DeployableLevelUp();
+		Assert.Equal(22, deployable.deployableMaxHealth);
+		Assert.Equal(408, Field(deployable, "deployableRange"));
+		Assert.Equal(2.0f / 2.34375f, (float)Field(deployable, "deployableFireRate"), 0.001);
 	}
 
 	[Fact]

@@ -159,10 +159,10 @@ public class deployable_control01 : MonoBehaviour
 	public void  DeployableLevelUp (){
 		deployableLevel++;
 		levelMultiplier*=deployableLevel*0.625f;
-		deployableMaxHealth = (int)(deployableMaxHealth * levelMultiplier);
+		deployableMaxHealth = (int)(deployableMaxHealth * deployableLevel*0.625f);
 		deployableHealth = deployableMaxHealth;
-		deployableFireRate = deployableFireRate * 1/levelMultiplier;
-		deployableRange = (int)(deployableRange * levelMultiplier);
+		deployableFireRate = deployableFireRate * 1/(deployableLevel*0.625f);
+		deployableRange = (int)(deployableRange * deployableLevel*0.625f);
 	}
 	
 	public void  DeployableDeath (){
