@@ -7,6 +7,4 @@ public class camera_control01 : MonoBehaviour
 	public void  FixedUpdate (){
 		transform.Rotate(new Vector3(2,5,-3) * Time.deltaTime);
 	}
-
-	public void  Main (){}
 }

@@ -208,6 +208,4 @@ public class deployable_control01 : MonoBehaviour
   			deployableRange			= 200;
 		}
 	}
-
-	public void  Main (){}
 }

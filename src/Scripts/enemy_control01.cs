@@ -121,7 +121,7 @@ public class enemy_control01 : MonoBehaviour
 		|| enemyShipType == enemyShipTypeList.Frigate
 		|| enemyShipType == enemyShipTypeList.Destroyer
 		|| enemyShipType == enemyShipTypeList.Dreadnought){
-		 	GameObject x = firePointProjectile[Random.Range(0, UnityScript.Lang.Extensions.get_length(firePointProjectile))];
+		 	GameObject x = firePointProjectile[Random.Range(0, firePointProjectile.Length)];
 			GameObject x1 = (GameObject)Instantiate (muzzleFlashVfx, x.transform.position, x.transform.rotation);
 			x1.transform.parent = x.transform;
 			GameObject obj = (GameObject)Instantiate (enemyProjectileType, x.transform.position, x.transform.rotation);
@@ -129,7 +129,7 @@ public class enemy_control01 : MonoBehaviour
 			component.currentTarget = currentTarget;
 		}
 		if(enemyShipType == enemyShipTypeList.MissileCruiser){
-		 	GameObject x = firePointMissile[Random.Range(0, UnityScript.Lang.Extensions.get_length(firePointMissile))];
+		 	GameObject x = firePointMissile[Random.Range(0, firePointMissile.Length)];
 			GameObject obj = (GameObject)Instantiate (enemyMissileType, x.transform.position, x.transform.rotation);
 			weapon_missile_enemy01 component = (weapon_missile_enemy01)obj.GetComponent(typeof(weapon_missile_enemy01));
 			component.currentTarget = currentTarget;
@@ -191,6 +191,4 @@ public class enemy_control01 : MonoBehaviour
 			orbitMulti			= 2.5f; 
 		}
 	}
-
-	public void  Main (){}
 }

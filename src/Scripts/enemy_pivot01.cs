@@ -7,6 +7,4 @@ public class enemy_pivot01 : MonoBehaviour
 	public void  EnemyDeath (){
 		Destroy(gameObject);
 	}
-
-	public void  Main (){}
 }

@@ -7,6 +7,4 @@ public class planet_earth_rotation01 : MonoBehaviour
 	public void  FixedUpdate (){
 		transform.Rotate(new Vector3(0,0,-4) * Time.deltaTime);
 	}
-
-	public void  Main (){}
 }

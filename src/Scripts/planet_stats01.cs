@@ -15,5 +15,4 @@ public class planet_stats01 : MonoBehaviour
 		if(planetType==planetTypeList.Medium) planetRadius = 15;
 		if(planetType==planetTypeList.Large) planetRadius = 45;
 	}
-	public void  Main (){}
 }

@@ -26,7 +26,7 @@ public class spawner_deployable01 : MonoBehaviour
  
 	public void  Start (){StartCoroutine(SpawnTimer());}
  
-	public System.Collections.IEnumerator SpawnTimer (){
+	public IEnumerator SpawnTimer (){
 		bool x;
 		x = true;
 		while(spawnSwitch == x){
@@ -36,7 +36,7 @@ public class spawner_deployable01 : MonoBehaviour
 	
 	public void  SpawnDeployable (){
 		deployableCheckPivot.transform.rotation = Random.rotation;
-		deployableToSpawn = deployableUnits[Random.Range(0, UnityScript.Lang.Extensions.get_length(deployableUnits))];
+		deployableToSpawn = deployableUnits[Random.Range(0, deployableUnits.Length)];
 		DeployableProxySetup();
 		Vector3 x;
 		x = deployableCheckPosition.transform.position;
@@ -49,12 +49,12 @@ public class spawner_deployable01 : MonoBehaviour
 		else StartCoroutine(CreateDeployable());
 	}
 
-	public System.Collections.IEnumerator SpawnFault (){
+	public IEnumerator SpawnFault (){
 		yield return new WaitForSeconds(0.25f);
 		SpawnDeployable();
 	}
 	
-	public System.Collections.IEnumerator CreateDeployable (){
+	public IEnumerator CreateDeployable (){
 		Vector3 origin;
 		origin = deployableCheckPosition.transform.position;
 		RaycastHit hit;
@@ -84,6 +84,4 @@ public class spawner_deployable01 : MonoBehaviour
 		if(reference==deployableTypeList.MineLauncher) deployableCheckRadius = 5;
 		if(reference==deployableTypeList.NuclearMissileSilo) deployableCheckRadius = 6;
 	}
-
-	public void  Main (){}
 }

@@ -1,4 +1,4 @@
-// Stand-in for UnityScript's runtime library: the array type and the extension that the scripts call.
+// Stand-in for UnityScript's runtime library: the array type that the scripts call.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -25,14 +25,6 @@ namespace UnityScript.Lang
 		public IEnumerator GetEnumerator()
 		{
 			return items.GetEnumerator();
-		}
-	}
-
-	public static class Extensions
-	{
-		public static int get_length(System.Array array)
-		{
-			return array.Length;
 		}
 	}
 }
