@@ -35,7 +35,7 @@ public class enemy_control01 : MonoBehaviour
  	float targetGetRate = 0.5f;
 	float targetGetNext;
 	GameObject currentTarget;
-	int layerMask = (4096<<0);
+	int layerMask = 1 << 12;
 
 	public void  Awake (){
 		EnemyStats();
@@ -47,26 +47,16 @@ public class enemy_control01 : MonoBehaviour
 	}
 
 	public void  Start (){
-		int z;
-		Vector3 angle;
-		 
-		z = Random.Range(0, 360);
-		angle = enemyShipPivotTransform.localEulerAngles;
-		angle.z = z;
+		Vector3 angle = enemyShipPivotTransform.localEulerAngles;
+		angle.z = Random.Range(0, 360);
 		enemyShipPivotTransform.localEulerAngles = angle;
 		orbitDistance = Random.Range(orbitDistanceMin, orbitDistanceMax);
 	}
  
 	public void  FixedUpdate (){
-		float x;
-		x = Vector3.Distance (new Vector3 (0, 0, 0), transform.position);
 		//orbit distance
-		float z = transform.localPosition.z;
-		int an = orbitDistance;
-		z = Mathf.Lerp (z, an, enemySpeed * 0.05f * Time.deltaTime);
 		Vector3 tempPosition = transform.localPosition;
-		float ao = z;
-		tempPosition.z = ao;
+		tempPosition.z = Mathf.Lerp (tempPosition.z, orbitDistance, enemySpeed * 0.05f * Time.deltaTime);
 		transform.localPosition = tempPosition;
 		//orbit speed
 		enemyShipPivotTransform.Rotate (-enemySpeed * 0.05f,0,0);
@@ -138,7 +128,7 @@ public class enemy_control01 : MonoBehaviour
 	}
 
 	public void  EnemyShipDeath (){
-		GameObject obj = (GameObject)Instantiate (destructionVfx, transform.position, transform.rotation);
+		Instantiate (destructionVfx, transform.position, transform.rotation);
 		spawner_enemy01.enemyShipCount--;
 		enemy_pivot01 component = (enemy_pivot01)enemyShipPivot.GetComponent(typeof(enemy_pivot01));
 		component.EnemyDeath();

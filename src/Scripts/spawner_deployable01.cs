@@ -19,17 +19,15 @@ public class spawner_deployable01 : MonoBehaviour
 
 	public static int playerDeployableCount;
 
-	int deployableLayerMask = (1024<<0);//deployable
-	int planetLayerMask = (256<<0); //planet
+	int deployableLayerMask = 1 << 10;//deployable
+	int planetLayerMask = 1 << 8; //planet
 
 	public void  Awake (){}
  
 	public void  Start (){StartCoroutine(SpawnTimer());}
  
 	public IEnumerator SpawnTimer (){
-		bool x;
-		x = true;
-		while(spawnSwitch == x){
+		while(spawnSwitch){
 		 	yield return new WaitForSeconds(Random.Range(spawnRateMin, spawnRateMax));
 			if(playerDeployableCount <= 5) SpawnDeployable();}
 	}
@@ -38,14 +36,10 @@ public class spawner_deployable01 : MonoBehaviour
 		deployableCheckPivot.transform.rotation = Random.rotation;
 		deployableToSpawn = deployableUnits[Random.Range(0, deployableUnits.Length)];
 		DeployableProxySetup();
-		Vector3 x;
-		x = deployableCheckPosition.transform.position;
-		float y;
-		y = deployableCheckRadius;
 		RaycastHit hit;
 		hit = new RaycastHit ();
 		//check if position is already occupied
-	 	if (Physics.SphereCast (x, y, -deployableCheckPosition.transform.up, out hit, Mathf.Infinity, deployableLayerMask)) StartCoroutine(SpawnFault());
+	 	if (Physics.SphereCast (deployableCheckPosition.transform.position, deployableCheckRadius, -deployableCheckPosition.transform.up, out hit, Mathf.Infinity, deployableLayerMask)) StartCoroutine(SpawnFault());
 		else StartCoroutine(CreateDeployable());
 	}
 

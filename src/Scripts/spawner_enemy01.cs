@@ -24,9 +24,8 @@ public class spawner_enemy01 : MonoBehaviour
 
 	IEnumerator SpawnTimer ()
 	{
-		var spawnSwitchLatch = true;
 		// Loop that keeps generating new units
-		while (spawnSwitch == spawnSwitchLatch)
+		while (spawnSwitch)
 		{
 			yield return new WaitForSeconds(UnityEngine.Random.Range(spawnRateMin, spawnRateMax));
 			if (enemyShipCount <= 15)

@@ -51,12 +51,8 @@ public class weapon_mine_player01 : MonoBehaviour
 		// If mine hasn't collided with target.
 		if (currentTarget == null)
 		{
-			float Position = transform.localPosition.y;
-			float Target = orbitDistance;
-			Position = ((float) Mathf.Lerp(Position, Target, mineOrbitSpeed * Time.deltaTime));
-			float localposition = Position;
 			Vector3 minePosition = transform.localPosition;
-			minePosition.y = localposition;
+			minePosition.y = Mathf.Lerp(minePosition.y, orbitDistance, mineOrbitSpeed * Time.deltaTime);
 			transform.localPosition = minePosition;
 			spaceMinePivotTransform.Rotate(mineOrbitSpeed, 0, 0);
 		}
@@ -85,7 +81,7 @@ public class weapon_mine_player01 : MonoBehaviour
 	public virtual void  MineDetonation ()
 	{
 		// Instantiate Vfx
-		GameObject mineDetonationVfxInstance = (GameObject)GameObject.Instantiate(mineDetonationVfx, transform.position, transform.rotation);
+		GameObject.Instantiate(mineDetonationVfx, transform.position, transform.rotation);
 		// Get all enemy ships in the scene.
 		GameObject[] enemyShipDestination = null;
 		enemyShipDestination = GameObject.FindGameObjectsWithTag("EnemyShip");
@@ -93,7 +89,7 @@ public class weapon_mine_player01 : MonoBehaviour
 		for (int current = 0; current < enemyShipDestination.Length; current++)
 		{
 			// For each enemy ship thats within the blast radius
-			distance = ((float) Vector3.Distance(enemyShipDestination[current].transform.position, transform.position));
+			distance = Vector3.Distance(enemyShipDestination[current].transform.position, transform.position);
 			if (!(distance > mineBlastRange))
 			{
 				// Subtract blast damage from enemy ship health.

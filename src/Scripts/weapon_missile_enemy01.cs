@@ -37,10 +37,10 @@ public class weapon_missile_enemy01 : MonoBehaviour
 		{
 			transform.LookAt(currentTarget.transform);
 			transform.Translate(Vector3.forward * missileSpeed * Time.deltaTime);
-			targetRange = ((float) Vector3.Distance(currentTarget.transform.position, transform.position));
+			targetRange = Vector3.Distance(currentTarget.transform.position, transform.position);
 			if (playerPlanet != null)
 			{
-				playerPlanetRange = ((float) Vector3.Distance(playerPlanet.transform.position, transform.position));
+				playerPlanetRange = Vector3.Distance(playerPlanet.transform.position, transform.position);
 			}
 			if (!(targetRange > missileDetonationRange) || !(playerPlanetRange > planet_stats01.planetRadius))
 			{
@@ -52,7 +52,7 @@ public class weapon_missile_enemy01 : MonoBehaviour
 	public virtual void  MissileDetonation ()
 	{
 		// Instantiate Vfx
-		GameObject missileDetonationVfx = (GameObject)GameObject.Instantiate(impactVfx, transform.position, transform.rotation);
+		GameObject.Instantiate(impactVfx, transform.position, transform.rotation);
 		// Get all deployed assets in the scene.
 		GameObject[] enemyBlastDestination = null;
 		enemyBlastDestination = GameObject.FindGameObjectsWithTag("PlayerDeployable");
@@ -60,7 +60,7 @@ public class weapon_missile_enemy01 : MonoBehaviour
 		for (int current = 0; current < enemyBlastDestination.Length; current++)
 		{
 			// For each deployable thats within the blast radius
-			distance = ((float) Vector3.Distance(enemyBlastDestination[current].transform.position, transform.position));
+			distance = Vector3.Distance(enemyBlastDestination[current].transform.position, transform.position);
 			if (!(distance > missileBlastRange))
 			{
 				// Subtract blast damage from deployable health.

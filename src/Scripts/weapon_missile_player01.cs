@@ -37,7 +37,7 @@ public class weapon_missile_player01 : MonoBehaviour
 		{
 			transform.LookAt(currentTarget.transform);
 			transform.Translate(Vector3.forward * missileSpeed * Time.deltaTime);
-			targetRange = ((float) Vector3.Distance(currentTarget.transform.position, transform.position));
+			targetRange = Vector3.Distance(currentTarget.transform.position, transform.position);
 		}
 		if (!(targetRange > missileDetonationRange))
 		{
@@ -48,7 +48,7 @@ public class weapon_missile_player01 : MonoBehaviour
 	public virtual void  MissileDetonation ()
 	{
 		// Instantiate Vfx
-		GameObject impactVfxInstance = (GameObject)GameObject.Instantiate(impactVfx, transform.position, transform.rotation);
+		GameObject.Instantiate(impactVfx, transform.position, transform.rotation);
 		// Get all enemy ships in the scene.
 		GameObject[] enemyShipDestination = null;
 		enemyShipDestination = GameObject.FindGameObjectsWithTag("EnemyShip");
@@ -56,7 +56,7 @@ public class weapon_missile_player01 : MonoBehaviour
 		for (int current = 0; current < enemyShipDestination.Length; current++)
 		{
 			// For each enemy ship thats within the blast radius
-			distance = ((float) Vector3.Distance(enemyShipDestination[current].transform.position, transform.position));
+			distance = Vector3.Distance(enemyShipDestination[current].transform.position, transform.position);
 			if (!(distance > missileBlastRange))
 			{
 				// Subtract blast damage from enemy ship health.

@@ -41,10 +41,10 @@ public class weapon_projectile_enemy01 : MonoBehaviour
 		// If target spotted.
 		if (currentTarget != null && targetReached == false)
 		{
-			targetRange = ((float) Vector3.Distance(currentTarget.transform.position, transform.position));
+			targetRange = Vector3.Distance(currentTarget.transform.position, transform.position);
 			if (playerPlanet != null)
 			{
-				playerPlanetRange = ((float) Vector3.Distance(playerPlanet.transform.position, transform.position));
+				playerPlanetRange = Vector3.Distance(playerPlanet.transform.position, transform.position);
 			}
 			if (!(targetRange > projectileHitRange) || !(playerPlanetRange > playerPlanetRadius))
 			{

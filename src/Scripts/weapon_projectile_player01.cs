@@ -36,7 +36,7 @@ public class weapon_projectile_player01 : MonoBehaviour
 		// If target spotted.
 		if (currentTarget != null && targetReached == false)
 		{
-			targetRange = ((float) Vector3.Distance(currentTarget.transform.position, transform.position));
+			targetRange = Vector3.Distance(currentTarget.transform.position, transform.position);
 			if (!(targetRange > projectileHitRange) && !targetReached)
 			{
 				ProjectileHit();
@@ -52,7 +52,7 @@ public class weapon_projectile_player01 : MonoBehaviour
 		// Instantiate Impact Vfx
 		if (currentTarget != null)
 		{
-			GameObject projectileImpactVfxInstance = (GameObject)GameObject.Instantiate(impactVfx, transform.position, transform.rotation);
+			GameObject.Instantiate(impactVfx, transform.position, transform.rotation);
 			// Update target Health with damage.
 			((enemy_control01)currentTarget.GetComponent(typeof(enemy_control01))).enemyHealth = ((enemy_control01)currentTarget.GetComponent(typeof(enemy_control01))).enemyHealth - projectileDamage;
 		}
