@@ -53,30 +53,30 @@ public class deployable_control01 : MonoBehaviour
 		if(deployableCombatType==true){
 			if (currentTarget == null && Time.time >=targetGetNext) FindClosestTarget();
 			if (currentTarget != null){
-				Vector3 x = (currentTarget.transform.position - transform.position).normalized;
-				float y = Vector3.Distance (currentTarget.transform.position, transform.position);
+				Vector3 targetDirection = (currentTarget.transform.position - transform.position).normalized;
+				float targetDistance = Vector3.Distance (currentTarget.transform.position, transform.position);
 				if(deployableTurretPivot!=null){
-		 			Vector3 z;
-					float an, ao;
+		 			Vector3 turretDirection;
+					float turretAngle, turretTurn;
 					//turret pivot
-					z = deployableTurretPivot.transform.InverseTransformDirection( currentTarget.transform.position - transform.position );
-					an = Mathf.Atan2 (z.x, z.z) * Mathf.Rad2Deg;
-					ao = Mathf.Lerp (0,an,Time.deltaTime * 10f);
-					deployableTurretPivot.transform.Rotate(Vector3.up, ao);
+					turretDirection = deployableTurretPivot.transform.InverseTransformDirection( currentTarget.transform.position - transform.position );
+					turretAngle = Mathf.Atan2 (turretDirection.x, turretDirection.z) * Mathf.Rad2Deg;
+					turretTurn = Mathf.Lerp (0,turretAngle,Time.deltaTime * 10f);
+					deployableTurretPivot.transform.Rotate(Vector3.up, turretTurn);
 				}
 				if(deployableWeaponPivot!=null){
-					Vector3 ap;
-					float aq, ar;
+					Vector3 weaponDirection;
+					float weaponAngle, weaponTurn;
 					//weapon pivot
-					ap = deployableWeaponPivot.transform.InverseTransformDirection( currentTarget.transform.position - transform.position );
-					aq = Mathf.Atan2 (ap.z, ap.y) * Mathf.Rad2Deg;
-					ar = Mathf.Lerp(0, aq, Time.deltaTime * 10f);
-					deployableWeaponPivot.transform.Rotate(Vector3.right, ar);
+					weaponDirection = deployableWeaponPivot.transform.InverseTransformDirection( currentTarget.transform.position - transform.position );
+					weaponAngle = Mathf.Atan2 (weaponDirection.z, weaponDirection.y) * Mathf.Rad2Deg;
+					weaponTurn = Mathf.Lerp(0, weaponAngle, Time.deltaTime * 10f);
+					deployableWeaponPivot.transform.Rotate(Vector3.right, weaponTurn);
 				}
 				//fire at target
 				if (Time.time >= weaponNextFire) DeployableFire();
 	 			//check if target is out of range / lost
-				if(Vector3.Dot (transform.TransformDirection( Vector3.up ), x)<deployableTrackingAngle||y>deployableRange) currentTarget = null;
+				if(Vector3.Dot (transform.TransformDirection( Vector3.up ), targetDirection)<deployableTrackingAngle||targetDistance>deployableRange) currentTarget = null;
 			}
 		}
 		//mine launcher
@@ -95,17 +95,17 @@ public class deployable_control01 : MonoBehaviour
 		GameObject[] array = enemyShips;
 		for (int i = 0; i < array.Length; i++) {
 			//define var
-			Vector3 x = (array[i].transform.position - transform.position).normalized;
-			float y = Vector3.Distance (array[i].transform.position, transform.position);
+			Vector3 targetDirection = (array[i].transform.position - transform.position).normalized;
+			float targetDistance = Vector3.Distance (array[i].transform.position, transform.position);
 			//tracking angle
-			if(Vector3.Dot (transform.TransformDirection( Vector3.up ), x) <= deployableTrackingAngle) continue;
+			if(Vector3.Dot (transform.TransformDirection( Vector3.up ), targetDirection) <= deployableTrackingAngle) continue;
 			//range
-			if(y >= deployableRange) continue;
+			if(targetDistance >= deployableRange) continue;
 			//distance
-		 	float z = Vector3.Distance (array[i].transform.position, transform.position);
-			if (z >= distance) continue;
+		 	float shipDistance = Vector3.Distance (array[i].transform.position, transform.position);
+			if (shipDistance >= distance) continue;
 			target = array[i];
-			distance = z;
+			distance = shipDistance;
 			currentTarget = target;
 		}
 		targetGetNext = Time.time + targetGetRate;
@@ -119,16 +119,16 @@ public class deployable_control01 : MonoBehaviour
 	}
 	
 	public void  FireProjectile (){
-		GameObject x = (GameObject)Instantiate (muzzleFlashVfx, deployableFirePoint.transform.position, deployableFirePoint.transform.rotation);
-	 	x.transform.parent = deployableFirePoint.transform;
+		GameObject muzzleFlashVfxInstance = (GameObject)Instantiate (muzzleFlashVfx, deployableFirePoint.transform.position, deployableFirePoint.transform.rotation);
+	 	muzzleFlashVfxInstance.transform.parent = deployableFirePoint.transform;
 		GameObject obj = (GameObject)Instantiate (deployableProjectileType, deployableFirePoint.transform.position, deployableFirePoint.transform.rotation);
 		weapon_projectile_player01 component = (weapon_projectile_player01)obj.GetComponent(typeof(weapon_projectile_player01));
 		component.currentTarget = currentTarget;
 	}
 	
 	public void  FireMissile (){
-		GameObject x = (GameObject)Instantiate (muzzleFlashVfx, deployableFirePoint.transform.position, deployableFirePoint.transform.rotation);
-	 	x.transform.parent = deployableFirePoint.transform;
+		GameObject muzzleFlashVfxInstance = (GameObject)Instantiate (muzzleFlashVfx, deployableFirePoint.transform.position, deployableFirePoint.transform.rotation);
+	 	muzzleFlashVfxInstance.transform.parent = deployableFirePoint.transform;
 		GameObject obj = (GameObject)Instantiate (deployableMissileType, deployableFirePoint.transform.position, deployableFirePoint.transform.rotation);
 		weapon_missile_player01 component = (weapon_missile_player01)obj.GetComponent(typeof(weapon_missile_player01));
 		component.currentTarget = currentTarget;
@@ -136,13 +136,13 @@ public class deployable_control01 : MonoBehaviour
 
 	public void  MineLaunch (){
 		if(deployedMineCount <= 2){
-			GameObject x = (GameObject)Instantiate (deployableMineType, Vector3.zero, deployableTurretPivot.transform.rotation);
-			float y = Vector3.Distance (deployableFirePoint.transform.position, Vector3.zero);
-			Vector3 z = ((weapon_mine_player01_pivot)x.GetComponent(typeof(weapon_mine_player01_pivot))).spaceMine.transform.localPosition;
-			z.y = y;
-	 		((weapon_mine_player01_pivot)x.GetComponent(typeof(weapon_mine_player01_pivot))).spaceMine.transform.localPosition = z;
+			GameObject minePivot = (GameObject)Instantiate (deployableMineType, Vector3.zero, deployableTurretPivot.transform.rotation);
+			float firePointAltitude = Vector3.Distance (deployableFirePoint.transform.position, Vector3.zero);
+			Vector3 minePosition = ((weapon_mine_player01_pivot)minePivot.GetComponent(typeof(weapon_mine_player01_pivot))).spaceMine.transform.localPosition;
+			minePosition.y = firePointAltitude;
+	 		((weapon_mine_player01_pivot)minePivot.GetComponent(typeof(weapon_mine_player01_pivot))).spaceMine.transform.localPosition = minePosition;
 			deployedMineCount++;
-			((weapon_mine_player01)((weapon_mine_player01_pivot)x.GetComponent(typeof(weapon_mine_player01_pivot))).spaceMine.GetComponent(typeof(weapon_mine_player01))).mineLauncher = gameObject;
+			((weapon_mine_player01)((weapon_mine_player01_pivot)minePivot.GetComponent(typeof(weapon_mine_player01_pivot))).spaceMine.GetComponent(typeof(weapon_mine_player01))).mineLauncher = gameObject;
 		}
 	}
 	
@@ -166,8 +166,8 @@ public class deployable_control01 : MonoBehaviour
 	}
 	
 	public void  DeployableDeath (){
-		GameObject x = (GameObject)Instantiate (destructionVfx, transform.position, transform.rotation);
-		x.transform.LookAt(Vector3.zero, Vector3.right);
+		GameObject destructionVfxInstance = (GameObject)Instantiate (destructionVfx, transform.position, transform.rotation);
+		destructionVfxInstance.transform.LookAt(Vector3.zero, Vector3.right);
 		spawner_deployable01.playerDeployableCount--;
 		Destroy(gameObject);
 	}

@@ -64,13 +64,13 @@ public class enemy_control01 : MonoBehaviour
 		if (currentTarget == null && Time.time >=targetGetNext) FindClosestTarget();
 		if (currentTarget != null){
 			//check distance
-			float an2 = Vector3.Distance (transform.position, currentTarget.transform.position);
+			float targetDistance = Vector3.Distance (transform.position, currentTarget.transform.position);
 			RaycastHit hit;
 			hit = new RaycastHit ();
 			//ray to target
 			if (Physics.Linecast (transform.position, currentTarget.transform.position, out hit, layerMask))
 				//check if target is closer than planet
-				if(hit.collider.gameObject != currentTarget || an2 > weaponRange) currentTarget = null;
+				if(hit.collider.gameObject != currentTarget || targetDistance > weaponRange) currentTarget = null;
 			//fire at target
 			if (Time.time >= weaponNextFire) EnemyFire();
 		}
@@ -97,10 +97,10 @@ public class enemy_control01 : MonoBehaviour
 			if(!Physics.Linecast (transform.position, item.transform.position, out hit, layerMask)) continue;
 			if(hit.collider.gameObject != item) continue;
 			//distance
-			float x = Vector3.Distance (item.transform.position, transform.position);
-			if (x >= distance) continue;
+			float targetDistance = Vector3.Distance (item.transform.position, transform.position);
+			if (targetDistance >= distance) continue;
 			target = item;
-			distance = x;
+			distance = targetDistance;
 			currentTarget = target;
 		}
 		targetGetNext = Time.time + targetGetRate;
@@ -111,16 +111,16 @@ public class enemy_control01 : MonoBehaviour
 		|| enemyShipType == enemyShipTypeList.Frigate
 		|| enemyShipType == enemyShipTypeList.Destroyer
 		|| enemyShipType == enemyShipTypeList.Dreadnought){
-		 	GameObject x = firePointProjectile[Random.Range(0, firePointProjectile.Length)];
-			GameObject x1 = (GameObject)Instantiate (muzzleFlashVfx, x.transform.position, x.transform.rotation);
-			x1.transform.parent = x.transform;
-			GameObject obj = (GameObject)Instantiate (enemyProjectileType, x.transform.position, x.transform.rotation);
+		 	GameObject firePoint = firePointProjectile[Random.Range(0, firePointProjectile.Length)];
+			GameObject muzzleFlashVfxInstance = (GameObject)Instantiate (muzzleFlashVfx, firePoint.transform.position, firePoint.transform.rotation);
+			muzzleFlashVfxInstance.transform.parent = firePoint.transform;
+			GameObject obj = (GameObject)Instantiate (enemyProjectileType, firePoint.transform.position, firePoint.transform.rotation);
 			weapon_projectile_enemy01 component = (weapon_projectile_enemy01)obj.GetComponent(typeof(weapon_projectile_enemy01));
 			component.currentTarget = currentTarget;
 		}
 		if(enemyShipType == enemyShipTypeList.MissileCruiser){
-		 	GameObject x = firePointMissile[Random.Range(0, firePointMissile.Length)];
-			GameObject obj = (GameObject)Instantiate (enemyMissileType, x.transform.position, x.transform.rotation);
+		 	GameObject firePoint = firePointMissile[Random.Range(0, firePointMissile.Length)];
+			GameObject obj = (GameObject)Instantiate (enemyMissileType, firePoint.transform.position, firePoint.transform.rotation);
 			weapon_missile_enemy01 component = (weapon_missile_enemy01)obj.GetComponent(typeof(weapon_missile_enemy01));
 			component.currentTarget = currentTarget;
 		}
